@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Linq;
 using System.Web;
@@ -298,5 +299,149 @@ public partial class AttendanceMOD_StudentOnDutyEntryDetailsNew : System.Web.UI.
             lblErrSearch.Visible = true;
             da.sendErrorMail(ex, Session["collegecode"] != null ? Convert.ToString(Session["collegecode"]).Trim() : ddlCollege.Items.Count > 0 ? Convert.ToString(ddlCollege.SelectedValue).Trim() : "13", Convert.ToString(System.IO.Path.GetFileName(Request.Url.AbsolutePath)).Trim());
         }
+    }
+    DAccess2 da = new DAccess2();
+    bool cellclick = false;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            BindList(ddlCollege, "select college_code,collname from collinfo order by college_code");
+            BindList(ddlCollegeOD, "select college_code,collname from collinfo order by college_code");
+            for (int i = 0; i < 60; i++)
+            {
+                if (i >= 1 && i <= 12)
+                {
+                    ddlOutTimeHr.Items.Add(i.ToString("00"));
+                    ddlInTimeHr.Items.Add(i.ToString("00"));
+                }
+                ddlOutTimeMM.Items.Add(i.ToString("00"));
+                ddlInTimeMM.Items.Add(i.ToString("00"));
+            }
+            foreach (string sess in new string[] { "AM", "PM" })
+            {
+                ddlOutTimeSess.Items.Add(sess);
+                ddlInTimeSess.Items.Add(sess);
+            }
+            string collegecode = ddlCollege.SelectedValue;
+            SheetView odSheet = FpShowODDetails.Sheets[0];
+            SetColumns(odSheet, "S.No", "Semester", "Roll No", "Reg No", "Admission No", "Student Name", "Batch", "Section", "Purpose", "From Date", "To Date", "Out Time", "In Time", "Attendance Option");
+            DataTable od = Select("select o.app_no,o.semester,r.roll_no,r.Reg_no,r.Roll_Admit,r.Stud_name,r.batch_year,r.sections,t.textval,to_char(o.from_date,'DD/MM/YYYY'),to_char(o.to_date,'DD/MM/YYYY'),o.out_time,o.in_time,o.att_option,o.hours from onduty_entry o left join registration r on r.app_no=o.app_no left join TextValTable t on t.textcode=o.purpose and t.TextCriteria='Attrs' and t.college_code=o.college_code where o.college_code=@p0 order by o.from_date,o.app_no", collegecode).Tables[0];
+            odSheet.RowCount = od.Rows.Count;
+            for (int row = 0; row < od.Rows.Count; row++)
+            {
+                for (int col = 1; col < 14; col++)
+                {
+                    odSheet.Cells[row, col].Text = Convert.ToString(od.Rows[row][col]);
+                }
+                odSheet.Cells[row, 0].Text = Convert.ToString(row + 1);
+                odSheet.Cells[row, 0].Tag = Convert.ToString(od.Rows[row]["app_no"]);
+                odSheet.Cells[row, 11].Tag = Convert.ToString(od.Rows[row]["hours"]);
+            }
+            // Row 0 of FpCalculateCGPA is the select-all row.
+            SheetView cgpaSheet = FpCalculateCGPA.Sheets[0];
+            SetColumns(cgpaSheet, "Select", "Roll No", "Student Name");
+            cgpaSheet.Columns[0].CellType = new CheckBoxCellType();
+            DataTable students = Select("select roll_no,Stud_name from registration where college_code=@p0 order by roll_no", collegecode).Tables[0];
+            cgpaSheet.RowCount = students.Rows.Count + 1;
+            cgpaSheet.Cells[0, 1].Text = "Select All";
+            for (int row = 0; row < students.Rows.Count; row++)
+            {
+                cgpaSheet.Cells[row + 1, 1].Text = Convert.ToString(students.Rows[row]["roll_no"]);
+                cgpaSheet.Cells[row + 1, 2].Text = Convert.ToString(students.Rows[row]["Stud_name"]);
+            }
+        }
+    }
+
+    protected void FpShowODDetails_CellClick(object sender, SpreadCommandEventArgs e)
+    {
+        cellclick = true;
+    }
+
+    protected void BindReason()
+    {
+        BindList(ddlPurpose, "select textcode,textval from TextValTable where TextCriteria='Attrs' and college_code=@p0 order by textval", ddlCollege.SelectedValue);
+    }
+
+    /// <summary>Lists the hours of a day for the degree and semester in cblHours.</summary>
+    protected void attendenace(string degree, string sem, int type)
+    {
+        cblHours.Items.Clear();
+        int hours = 0;
+        DataTable schedule = Select("select No_of_hrs_per_day from PeriodAttndSchedule where degree_code=@p0 and semester=@p1", degree, sem).Tables[0];
+        if (schedule.Rows.Count > 0)
+        {
+            int.TryParse(Convert.ToString(schedule.Rows[0][0]), out hours);
+        }
+        for (int hour = 1; hour <= hours; hour++)
+        {
+            cblHours.Items.Add(Convert.ToString(hour));
+        }
+    }
+
+    protected void ddlCollegeOD_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        BindList(ddlBatchOD, "select distinct batch_year from registration where college_code=@p0 order by batch_year desc", ddlCollegeOD.SelectedValue);
+    }
+
+    protected void ddlBatchOD_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        BindList(ddlDegreeOD, "select Course_Id,Course_Name from course where college_code=@p0 order by Course_Name", ddlCollegeOD.SelectedValue);
+    }
+
+    protected void ddlDegreeOD_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        BindList(ddlBranchOD, "select dg.Degree_Code,dt.Dept_Name from Degree dg,Department dt where dt.Dept_Code=dg.Dept_Code and dg.Course_Id=@p0 and dg.college_code=@p1 order by dt.Dept_Name", ddlDegreeOD.SelectedValue, ddlCollegeOD.SelectedValue);
+    }
+
+    protected void ddlBranchOD_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        BindList(ddlSemOD, "select distinct current_semester from registration where degree_code=@p0 and batch_year=@p1 order by current_semester", ddlBranchOD.SelectedValue, ddlBatchOD.SelectedValue);
+    }
+
+    protected void ddlSemOD_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        BindList(ddlSecOD, "select distinct sections from registration where degree_code=@p0 and batch_year=@p1 and current_semester=@p2 and sections<>'' order by sections", ddlBranchOD.SelectedValue, ddlBatchOD.SelectedValue, ddlSemOD.SelectedValue);
+    }
+
+    protected void Init_Spread(FpSpread spread, int type)
+    {
+        SetColumns(spread.Sheets[0], "S.No", "Roll No", "Reg No", "Admission No", "Student Name", "Semester", "Select");
+    }
+
+    protected void BindAttendanceRights()
+    {
+        BindList(ddlAttendanceOption, "select upper(att_option) from attendance_rights where college_code=@p0 order by 1", ddlCollegeOD.SelectedValue);
+    }
+
+    void SetColumns(SheetView sheet, params string[] labels)
+    {
+        sheet.ColumnCount = labels.Length;
+        for (int col = 0; col < labels.Length; col++)
+        {
+            sheet.Columns[col].Label = labels[col];
+        }
+    }
+
+    /// <summary>Runs the query with the values as @p0, @p1 ...</summary>
+    DataSet Select(string sql, params string[] values)
+    {
+        Hashtable parameters = new Hashtable();
+        for (int i = 0; i < values.Length; i++)
+        {
+            parameters.Add("@p" + i, values[i]);
+        }
+        return da.select_method(sql, parameters, "Text");
+    }
+
+    /// <summary>Fills the list from the query: value the first column, text the last.</summary>
+    void BindList(ListControl list, string sql, params string[] values)
+    {
+        DataTable table = Select(sql, values).Tables[0];
+        list.DataValueField = table.Columns[0].ColumnName;
+        list.DataTextField = table.Columns[table.Columns.Count - 1].ColumnName;
+        list.DataSource = table;
+        list.DataBind();
     }
 }
