@@ -11,10 +11,12 @@ if [ -z "$(su postgres -c "psql -tAc \"select 1 from pg_roles where rolname='erp
     su postgres -c "psql -qc \"create role erp login password 'erp'\" && createdb -O erp erp"
     PGPASSWORD=erp psql -q -h 127.0.0.1 -U erp erp -f db/schema.sql -f db/sample.sql
 fi
-pgrep -f "aiosmtpd -n -l 127.0.0.1:2525" >/dev/null ||
+if ! pgrep -f "aiosmtpd -n -l 127.0.0.1:2525" >/dev/null; then
     nohup /usr/bin/python3 -u -m aiosmtpd -n -l 127.0.0.1:2525 >>run/mail.log 2>&1 &
-pgrep -f "fastcgi-mono-server4.*$root/src" >/dev/null ||
+fi
+if ! pgrep -f "fastcgi-mono-server4.*$root/src" >/dev/null; then
     nohup fastcgi-mono-server4 /applications=/:$root/src /socket=tcp:127.0.0.1:9000 >run/fastcgi.log 2>&1 &
+fi
 cat >run/nginx.conf <<CONF
 pid $root/run/nginx.pid;
 error_log $root/run/nginx.log;
