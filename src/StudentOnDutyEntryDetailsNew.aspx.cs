@@ -235,7 +235,7 @@ public partial class AttendanceMOD_StudentOnDutyEntryDetailsNew : System.Web.UI.
                         ListItem list = new ListItem(attOption.Trim().ToUpper(), attOption.Trim().ToUpper());
                         if (ddlAttendanceOption.Items.Contains(list))
                         {
-                            ddlAttendanceOption.Text = attOption;
+                            ddlAttendanceOption.Text = list.Value;
                         }
                     }
                     btnPopSaveOD.Enabled = true;

@@ -53,6 +53,10 @@ public class PageTests
         html = ClickOdRow("Meena S");
         Assert.Equal("201", Selected(html, "ddlBranchOD"));
         Assert.Contains(">Meena S<", Table(html, "FpStudentDetails"));
+
+        // An option stored in lower case selects the list's upper-case entry.
+        html = ClickOdRow("03/12/2026");
+        Assert.Equal("P", Selected(html, "ddlAttendanceOption"));
     }
 
     [Fact]
