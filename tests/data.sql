@@ -1,5 +1,5 @@
--- The tests' own OD rows for the error paths: an app_no without a registration row, and an out
--- time without its space, and an option stored in lower case.
+-- The tests' own OD rows: for the error paths, an app_no without a registration row and an out
+-- time without its space; and an option stored in lower case.
 delete from onduty_entry where from_date >= '2026-12-01';
 insert into onduty_entry values
   ('X9', '2', '1', '2026-12-01', '2026-12-01', '9:00 AM', '11:00 AM', '1', 'OD', '13'),
