@@ -37,9 +37,9 @@ public partial class AttendanceMOD_StudentOnDutyEntryDetailsNew : System.Web.UI.
                 sscol = FpShowODDetails.ActiveSheetView.ActiveColumn.ToString();
                 divODEntryDetails.Visible = false;
                 BindReason();
-                // Column 0's Tag holds the app_no, not the batch year the variable name suggests;
+                // Column 0's Tag holds the app_no;
                 // it is the sole key for the student query below.
-                string batch = Convert.ToString(FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 0].Tag).Trim();
+                string selectedAppNo = Convert.ToString(FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 0].Tag).Trim();
                 string sem = Convert.ToString(FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 1].Text).Trim();
                 string purpose = Convert.ToString(FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 8].Text).Trim();
                 CheckBoxCellType checkAllNone = new CheckBoxCellType();
@@ -47,7 +47,7 @@ public partial class AttendanceMOD_StudentOnDutyEntryDetailsNew : System.Web.UI.
                 string attOption = FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 13].Text;
                 // The app_no is quoted with single quotes doubled so an apostrophe in the value
                 // cannot end the SQL literal.
-                string selqry = "select r.Stud_name,r.Roll_Admit,r.Reg_no,r.current_semester,r.degree_code,r.batch_year,r.sections,r.app_no,r.roll_no,r.college_code,c.Course_Id from registration r,course c,Degree dg,Department dt where dt.Dept_Code=dg.Dept_Code and dg.Course_Id=c.Course_Id and dg.Degree_Code=r.degree_code and r.college_code=dt.college_code and r.college_code=c.college_code and c.college_code=dg.college_code AND r.app_no='" + batch.Replace("'", "''") + "'";
+                string selqry = "select r.Stud_name,r.Roll_Admit,r.Reg_no,r.current_semester,r.degree_code,r.batch_year,r.sections,r.app_no,r.roll_no,r.college_code,c.Course_Id from registration r,course c,Degree dg,Department dt where dt.Dept_Code=dg.Dept_Code and dg.Course_Id=c.Course_Id and dg.Degree_Code=r.degree_code and r.college_code=dt.college_code and r.college_code=c.college_code and c.college_code=dg.college_code AND r.app_no='" + selectedAppNo.Replace("'", "''") + "'";
                 DataSet ds = da.select_method_wo_parameter(selqry, "Text");
                 int sno = 0;
                 TextCellType textCell = new TextCellType();
