@@ -154,16 +154,16 @@ public partial class AttendanceMOD_StudentOnDutyEntryDetailsNew : System.Web.UI.
                     txtFromDateOD.Text = Convert.ToString(FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 9].Text).Trim();
                     txtToDate.Text = Convert.ToString(FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 10].Text).Trim();
                     btnPopSaveOD.Text = "Update";
-                    string intime = FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 11].Text;
-                    string outtime = FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 12].Text;
+                    string outtime = FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 11].Text;
+                    string intime = FpShowODDetails.Sheets[0].Cells[Convert.ToInt32(ssrow), 12].Text;
                     // The time cells are expected as "h:mm AM" with one space. Without the space,
                     // index [1] throws and the catch block reports the error.
-                    string[] splitintime = intime.Split(' ');
                     string[] splitouttime = outtime.Split(' ');
-                    string intime1 = splitintime[0].ToString();
-                    string intimehrmin = splitintime[1].ToString();
+                    string[] splitintime = intime.Split(' ');
                     string outtime1 = splitouttime[0].ToString();
                     string outtimehrmin = splitouttime[1].ToString();
+                    string intime1 = splitintime[0].ToString();
+                    string intimehrmin = splitintime[1].ToString();
                     // Split always returns at least one element, so the list is rebuilt and every
                     // stored hour is pre-ticked; for example "1,2,5" gives three ticked items.
                     string[] allhrs1 = txtNoOfHours.Text.Split(',');
@@ -180,43 +180,43 @@ public partial class AttendanceMOD_StudentOnDutyEntryDetailsNew : System.Web.UI.
                     }
                     // Hour and minute are zero-padded to two digits to match the dropdown values:
                     // "9:5" becomes "09" and "05".
-                    string[] sploutTime = intime1.Split(':');
-                    string inTim1 = sploutTime[0];
-                    string inTim2 = sploutTime[1];
+                    string[] sploutTime = outtime1.Split(':');
+                    string outtim1 = sploutTime[0];
+                    string outtim2 = sploutTime[1];
                     if (sploutTime[0].Length == 1)
                     {
-                        inTim1 = "0" + sploutTime[0];
-                    }
-                    if (inTim2.Length == 1)
-                    {
-                        inTim2 = "0" + sploutTime[1];
-                    }
-                    string[] sploutTime1 = outtime1.Split(':');
-                    string outtim1 = sploutTime1[0].ToString();
-                    string outtim2 = sploutTime1[1].ToString();
-                    if (outtim1.Length == 1)
-                    {
-                        outtim1 = "0" + outtim1;
+                        outtim1 = "0" + sploutTime[0];
                     }
                     if (outtim2.Length == 1)
                     {
-                        outtim2 = "0" + outtim2;
+                        outtim2 = "0" + sploutTime[1];
+                    }
+                    string[] splinTime = intime1.Split(':');
+                    string inTim1 = splinTime[0].ToString();
+                    string inTim2 = splinTime[1].ToString();
+                    if (inTim1.Length == 1)
+                    {
+                        inTim1 = "0" + inTim1;
+                    }
+                    if (inTim2.Length == 1)
+                    {
+                        inTim2 = "0" + inTim2;
                     }
                     ddlOutTimeHr.Enabled = false;
                     ddlOutTimeMM.Enabled = false;
                     ddlOutTimeSess.Enabled = false;
-                    // Column 11 (named intime here) fills the Out-time dropdowns and column 12
+                    // Column 11 fills the Out-time dropdowns and column 12
                     // fills the In-time dropdowns; swapping them would reverse the student's out
                     // and return times.
-                    ddlOutTimeHr.Text = inTim1;
-                    ddlOutTimeMM.Text = inTim2;
-                    ddlOutTimeSess.Text = intimehrmin;
+                    ddlOutTimeHr.Text = outtim1;
+                    ddlOutTimeMM.Text = outtim2;
+                    ddlOutTimeSess.Text = outtimehrmin;
                     ddlInTimeHr.Enabled = false;
                     ddlInTimeMM.Enabled = false;
                     ddlInTimeSess.Enabled = false;
-                    ddlInTimeHr.Text = outtim1;
-                    ddlInTimeMM.Text = outtim2;
-                    ddlInTimeSess.Text = outtimehrmin;
+                    ddlInTimeHr.Text = inTim1;
+                    ddlInTimeMM.Text = inTim2;
+                    ddlInTimeSess.Text = intimehrmin;
                     // The grid shows the purpose text, and the dropdown is keyed by textcode; the
                     // text is mapped back through TextValTable for this college. A result of "" or
                     // "0" leaves the current selection.
